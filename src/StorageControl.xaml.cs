@@ -65,6 +65,10 @@ namespace SonicStudioMB
             // Bindings in the markup, such as ProfilePreviews, resolve against this control
             // itself.
             this.DataContext = this;
+
+            // Each preview's delete request bubbles up to the list; DeleteRequest is given the
+            // preview that raised it as its sender.
+            ProfilePreviewList.AddHandler(RogAUserControl.DeleteRequestEvent, new RoutedEventHandler((s, e) => DeleteRequest(e.OriginalSource, e)));
         }
 
         /// <summary>
@@ -290,8 +294,9 @@ namespace SonicStudioMB
 
         private void OpenFolder(string folderPath)
         {
-            // Process.Start with a folder path opens it through the shell.
-            Process.Start(folderPath);
+            // A folder path opens only through the shell, which Process.Start no longer uses by
+            // default.
+            Process.Start(new ProcessStartInfo(folderPath) { UseShellExecute = true });
         }
 
         private void FolderButton_Click(object sender, RoutedEventArgs e)
