@@ -15,7 +15,18 @@ namespace SonicStudioMB
 	{
 		// Using a DependencyProperty as the backing store for AudioDevice.  This enables animation, styling, binding, etc...
 		public static readonly DependencyProperty AudioDeviceProperty = DependencyProperty.Register("AudioDevice", typeof(AudioDevice), typeof(AudioDeviceTab),
-																		new UIPropertyMetadata(null));
+																		new UIPropertyMetadata(null, OnAudioDeviceChanged));
+
+		/// <summary>
+		/// The toggle is enabled only while there is a device, and the slider sets its volume.
+		/// </summary>
+		private static void OnAudioDeviceChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+		{
+			AudioDeviceTab self = (AudioDeviceTab)d;
+			AudioDevice device = (AudioDevice)e.NewValue;
+			self.PART_ToggleButton.IsEnabled = (null != device);
+			self.PART_VolumeSlider.AudioDevice = device;
+		}
 
 		public AudioDevice AudioDevice
 		{
