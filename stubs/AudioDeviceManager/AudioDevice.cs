@@ -57,9 +57,12 @@ namespace AudioDeviceManager
         {
             get
             {
-                if (Device == null || Device.DeviceTopology.ConnectorCount == 0)
+                if (Device == null)
                     return null;
-                Connector connector = Device.DeviceTopology.GetConnector(0);
+                DeviceTopology topology = Device.DeviceTopology;
+                if (topology.ConnectorCount == 0)
+                    return null;
+                Connector connector = topology.GetConnector(0);
                 return connector.IsConnected ? connector.ConnectedToDeviceId : null;
             }
         }
