@@ -183,7 +183,8 @@ namespace SonicStudioMB
             {
                 try
                 {
-                    XmlTextReader reader = new XmlTextReader(settingsFilePath);
+                    // Disposed when the try block is left, on an exception as well.
+                    using XmlTextReader reader = new XmlTextReader(settingsFilePath);
                     // No external entities or DTDs are resolved while reading.
                     reader.XmlResolver = null;
                     while (reader.Read())
@@ -197,7 +198,6 @@ namespace SonicStudioMB
                         }
                     }
 
-                    // An exception skips Close, so the file handle stays open until collected.
                     reader.Close();
                 }
                 catch (Exception)
@@ -238,14 +238,14 @@ namespace SonicStudioMB
                 XmlNode existingChild = parentNode.SelectSingleNode(name);
                 if (null != existingChild)
                 {
-                    // A null value throws here, so null cannot be written and a nullable setting
-                    // cannot be cleared back to null.
-                    existingChild.Attributes["Value"].Value = value.ToString();
+                    // A null value is written as an empty one, which reads back as null for a
+                    // nullable setting and as an empty string for a string one.
+                    existingChild.Attributes["Value"].Value = value?.ToString();
                 }
                 else
                 {
                     XmlElement settingInfo = doc.CreateElement(name);
-                    settingInfo.SetAttribute("Value", value.ToString());
+                    settingInfo.SetAttribute("Value", value?.ToString());
                     parentNode.AppendChild(settingInfo);
                 }
 

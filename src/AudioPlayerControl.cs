@@ -166,6 +166,8 @@ namespace SonicStudioMB
                     AudioUpdateProgressValueTimer.Stop();
                     //Stop monitoring for selected item changes
                     AudioPlayerComboBox.SelectionChanged -= new System.Windows.Controls.SelectionChangedEventHandler(AudioPlayerComboBox_SelectionChanged);
+                    //Stop listening for shutdown - the next Loaded hooks it again
+                    Dispatcher.ShutdownStarted -= new EventHandler(Dispatcher_ShutdownStarted);
 
                     //We may have some clip playing - stop it
                     if (AudioPlayer != null)

@@ -326,6 +326,12 @@ namespace SonicStudioMB
                     }
                 }
             }
+
+            // An endpoint that was not chosen is released here, as nothing else holds it.
+            if (RenderDevice != renderAudioDevice)
+                renderAudioDevice.Dispose();
+            if (CaptureDevice != captureAudioDevice)
+                captureAudioDevice.Dispose();
         }
 
         private bool _IsVisibleGeoLocation = false;

@@ -237,6 +237,9 @@ namespace SonicStudioMB
             // on the UI thread. Three profiles give a count of 3, which falls to 0 after the third
             // callback.
             nbLocalRogAToExport = ProfilePreviews.Count;
+            // With no profile to save no callback comes, so the export ends here.
+            if (nbLocalRogAToExport == 0)
+                IsLocalExporting = false;
             foreach (RogA profile in ProfilePreviews)
             {
                 _localStorage.SaveRogA(profile, true, LocalRogASaved);
@@ -247,6 +250,9 @@ namespace SonicStudioMB
         private void SaveRogAsToCloud()
         {
             nbCloudRogAToExport = ProfilePreviews.Count;
+            // With no profile to save no callback comes, so the export ends here.
+            if (nbCloudRogAToExport == 0)
+                IsCloudExporting = false;
             foreach (RogA profile in ProfilePreviews)
             {
                 _cloudStorage.SaveRogA(profile, true, CloudRogASaved);

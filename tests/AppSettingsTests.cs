@@ -17,6 +17,19 @@ namespace SonicStudioMB.Tests
         }
 
         [Fact]
+        public void NullClearsAStoredValue()
+        {
+            AppSettings.MicMode = 3;
+            AppSettings.AWS_UserID = "someone";
+
+            AppSettings.MicMode = null;
+            AppSettings.AWS_UserID = null;
+
+            Assert.Null(AppSettings.MicMode);
+            Assert.True(string.IsNullOrEmpty(AppSettings.AWS_UserID));
+        }
+
+        [Fact]
         public void UnparsableValueReadsAsDefaultAndAbsentNoiseSupressorReadsTrue()
         {
             File.WriteAllText(AppSettings.tempFolderPath + "\\SonicStudioApp.pref",
